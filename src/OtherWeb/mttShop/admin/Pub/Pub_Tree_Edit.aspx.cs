@@ -249,8 +249,8 @@ public partial class Admin_Pub_Pub_Tree_Edit : conn
                     }
                 }
             }
-            showTemp();
         }
+        showTemp();
     }
 
     protected void showTemp()
@@ -456,10 +456,10 @@ public partial class Admin_Pub_Pub_Tree_Edit : conn
         md_proClass.showType = strshowType ;
         if (hidproBackId.Value != "0")
         {
-            DataTable dtbp = BLproClass.getDtb("getBacks", " WHERE Uid=" + hidproBackId.Value, "Backs");
-            if (dtbp != null && dtbp.Rows.Count > 0)
+            DataTable dtbBacks = BLproClass.getDtb("getBacks", " WHERE Uid=" + hidproBackId.Value, "Backs");
+            if (dtbBacks != null && dtbBacks.Rows.Count > 0)
             {
-                string a = dtbp.Rows[0][0].ToString();
+                string a = dtbBacks.Rows[0][0].ToString();
                 if (a == "")
                 {
                     md_proClass.Backs = "," + hidproBackId.Value + ",";
