@@ -70,15 +70,42 @@ public partial class admin_Pub_DataTableTool : conn
             return;
         }
 
-        Response.Redirect("datatableTool.aspx");
+        Response.Redirect("DataTableTool.aspx");
     }
     protected void BtnEdit_Click(object sender, EventArgs e)
     {
-        
+        for (int j = 0; j < DataGrid1.Items.Count; j++)
+        {
+            CheckBox objCheckBox = (CheckBox)DataGrid1.Items[j].FindControl("ChkSelect");
+            if (objCheckBox.Checked)
+            {
+                try
+                {
+                    RestoreData("mttShop", Server.MapPath("~/admin/pub/db/") + DataGrid1.DataKeys[j]);
+                }
+                catch (Exception t)
+                {
+                    clsJavaScript.Show(t.Message);
+                    return;
+                }
+                clsJavaScript.Show("还原成功！");
+                showList();
+                return;
+            }
+        }
+        clsJavaScript.Show("请选择需要还原的备份！");
     }
     protected void BtnDelete_Click(object sender, EventArgs e)
     {
-        
+        for (int j = 0; j < DataGrid1.Items.Count; j++)
+        {
+            CheckBox objCheckBox = (CheckBox)DataGrid1.Items[j].FindControl("ChkSelect");
+            if (objCheckBox.Checked)
+            {
+                System.IO.File.Delete(Server.MapPath("~/admin/pub/db/") + DataGrid1.DataKeys[j]);
+            }
+        }
+        showList();
     }
     protected void DataGrid1_SelectedIndexChanged(object sender, EventArgs e)
     {

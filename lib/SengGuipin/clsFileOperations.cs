@@ -1,0 +1,29 @@
+using System;
+using System.Data;
+using System.IO;
+
+namespace SengGuipin
+{
+    public class clsFileOperations
+    {
+        /// <summary>文件夹中的文件（Name、Size、Time），按名称倒序；withFolders 时也列出子文件夹；文件夹不存在时为空表</summary>
+        public static DataTable ShowFolder(string path, bool withFolders)
+        {
+            DataTable dtb = new DataTable("Folder");
+            dtb.Columns.Add("Name");
+            dtb.Columns.Add("Size", typeof(long));
+            dtb.Columns.Add("Time", typeof(DateTime));
+            DirectoryInfo dir = new DirectoryInfo(path);
+            if (dir.Exists)
+            {
+                foreach (FileInfo f in dir.GetFiles())
+                    dtb.Rows.Add(f.Name, f.Length, f.LastWriteTime);
+                if (withFolders)
+                    foreach (DirectoryInfo d in dir.GetDirectories())
+                        dtb.Rows.Add(d.Name, 0, d.LastWriteTime);
+            }
+            dtb.DefaultView.Sort = "Name DESC";
+            return dtb;
+        }
+    }
+}
