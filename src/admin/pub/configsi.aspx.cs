@@ -229,7 +229,7 @@ public partial class Admin_Configs : conn
 
         BLwebBase.Update(mj, "");
         addLogs("修改网站基本设定", 0);
-        Response.Redirect("configs.aspx?type=" + type);
+        Response.Redirect("Configs.aspx?type=" + type);
 
     }
 }
