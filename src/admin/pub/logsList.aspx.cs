@@ -101,7 +101,7 @@ public partial class admin_Pub_logsList : conn
     }
     protected void DropHeadFlag_SelectedIndexChanged(object sender, EventArgs e)
     {
-
+        Response.Redirect("logsList.aspx?Type=" + DropHeadFlag.SelectedValue + "&Logtype=" + strLogtype);
     }
     protected void DataGrid1_SelectedIndexChanged(object sender, EventArgs e)
     {
@@ -122,7 +122,15 @@ public partial class admin_Pub_logsList : conn
 
     protected void BtnDelete_Click(object sender, EventArgs e)
     {
-
+        if (!cloose())
+            return;
+        for (int i = 0; i < DataGrid1.Items.Count; i++)
+        {
+            CheckBox cb = (CheckBox)DataGrid1.Items[i].FindControl("ChkSelect");
+            if (cb.Checked)
+                clsDB.Execute("DELETE FROM System_Log WHERE Uid=@p0", DataGrid1.DataKeys[i]);
+        }
+        ShowList("");
     }
     /// <summary>
     /// 判断是否有选择
