@@ -27,8 +27,9 @@ public class ConfigsTests
         try
         {
             File.WriteAllText(config, text.Replace("\"webBase_webAnn\" value=\"true\"", "\"webBase_webAnn\" value=\"false\""));
-            Thread.Sleep(3000);
-            var html = Browser.SignIn(Browser.Admin).Get(Browser.Admin + "pub/Configs.aspx?type=1");
+            string html = null;
+            for (int i = 0; i < 30 && (html == null || html.Contains("titleUrl4") || !html.Contains("titleUrl5")); i++, Thread.Sleep(1000))
+                html = Browser.SignIn(Browser.Admin).Get(Browser.Admin + "pub/Configs.aspx?type=1");
             Assert.DoesNotContain("titleUrl4", html);
             Assert.Contains("titleUrl5", html);
         }
