@@ -48,9 +48,7 @@ public class Browser
         else
             fields[button] = "x";
         for (int i = 0; i < pairs.Length; i += 2)
-        {
-            if (pairs[i + 1] == null) fields.Remove(pairs[i]); else fields[pairs[i]] = pairs[i + 1];
-        }
+            fields[pairs[i]] = pairs[i + 1];
         var action = new Uri(Url, Attr(Regex.Match(Html, "<form[^>]*>").Value, "action"));
         var content = new MultipartFormDataContent();
         foreach (var f in fields)

@@ -6,7 +6,7 @@ namespace SengGuipin
 {
     public class clsFileOperations
     {
-        /// <summary>文件夹中的文件（Name、Size、Time），按名称倒序；withFolders 时也列出子文件夹；文件夹不存在时为空表</summary>
+        /// <summary>文件夹中的文件（Name、Size、Time），按名称倒序；文件夹不存在时为空表（子文件夹不列出）</summary>
         public static DataTable ShowFolder(string path, bool withFolders)
         {
             DataTable dtb = new DataTable("Folder");
@@ -18,9 +18,6 @@ namespace SengGuipin
             {
                 foreach (FileInfo f in dir.GetFiles())
                     dtb.Rows.Add(f.Name, f.Length, f.LastWriteTime);
-                if (withFolders)
-                    foreach (DirectoryInfo d in dir.GetDirectories())
-                        dtb.Rows.Add(d.Name, 0, d.LastWriteTime);
             }
             dtb.DefaultView.Sort = "Name DESC";
             return dtb;
