@@ -39,6 +39,7 @@ public class MenuTests
         Assert.Contains(" 顶级菜单", b.Get(Browser.Shop + "Pub/MenuInfo.aspx"));
         Assert.Contains("ShowAndHide(", b.Html);
         Assert.Contains(" 改名菜单", b.Get(Browser.Shop + "Pub/Pub_Tree_GetChild.aspx?ParentCard=" + top));
+        Assert.Contains("id=\"form2_1&quot;\"", b.Get(Browser.Shop + "Pub/Pub_Tree_GetChild.aspx?ParentCard=1%22"));
     }
 
     [Fact]

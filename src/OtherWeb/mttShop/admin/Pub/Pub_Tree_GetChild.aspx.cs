@@ -16,7 +16,7 @@ public partial class Admin_Pub_Pub_Tree_GetChild : conn
         if (!IsPostBack)
         {
             PageDataBind();
-            form1.ID = "form2_" + Request.QueryString["ParentCard"];
+            form1.ID = "form2_" + Server.HtmlEncode(Request.QueryString["ParentCard"]);
         }
 
     }
