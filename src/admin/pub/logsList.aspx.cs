@@ -90,7 +90,7 @@ public partial class admin_Pub_logsList : conn
             Where += " and LogType=1";
         Where += strWhere;
         FenYe.Where = Where + " order by a.Uid desc";
-        FenYe.Count = Convert.ToInt32(clsCommon.CountTable("showprosTn", TableName, Where, "a.Uid"));
+        FenYe.Count = clsCommon.CountTable("showprosTn", TableName, Where, "a.Uid");
         FenYe.TableName = TableName;
 
         string ArrFile = "UserId,case Logtype when '0' then '操作日志' else '错误日志' end as Logtype,a.UserName,LogFileName,LogContent,LogTime,a.Uid";
